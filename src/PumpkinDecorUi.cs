@@ -1,5 +1,4 @@
 using SUI;
-using TheForest.UI.Multiplayer;
 using TMPro;
 using UnityEngine;
 
