@@ -35,6 +35,8 @@ namespace PumpkinDecor
         // Called when the game creates the Sons Of The Forest scene
         protected override void OnGameStart()
         {
+            _disable1bool = Config.Disable1.Value;
+            _disable2bool = Config.Disable2.Value;
             Config.Disable1.OnValueChanged.Subscribe((prev, value) =>
             {
                 if (Config.Disable1.Value == true) { _disable1bool = true; } else { _disable1bool = false; }

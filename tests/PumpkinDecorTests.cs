@@ -12,9 +12,7 @@ namespace PumpkinDecor.Tests
     {
         static PumpkinDecorTests()
         {
-            var mod = new PumpkinDecor();
-            Loader.Load(mod);
-            Loader.StartGame(mod);
+            Loader.Load(new PumpkinDecor());
         }
 
         public void Dispose()
@@ -71,6 +69,7 @@ namespace PumpkinDecor.Tests
             var near = Thing("Skull", 2);
             var far = Thing("Skull", 9);
             Entries["Disable1"].SetValue("true");
+            Loader.StartGame(new PumpkinDecor());
             Entries["Disable2"].SetValue("true");
             Press(EInputKey.P);
             Press(EInputKey.J);
