@@ -111,14 +111,12 @@ namespace PumpkinDecor
                     if (rendererComp.gameObject.name.Contains("Skull"))
                     {
                         GameObject skull = rendererComp.gameObject;
-                        bool hasPumpkin = false;
 
                         foreach (var child in skull.transform)
                         {
                             var childTransform = child.Cast<Transform>();
                             if (childTransform.name.Contains("Pumpkin"))
                             {
-                                hasPumpkin = true;
                                 UnityEngine.Object.Destroy(childTransform.gameObject);
                                 break;
                             }
